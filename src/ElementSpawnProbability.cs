@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ElementSpawnProbability {
+	public GameObject prefabZombie;
+	public int probability;
+}
