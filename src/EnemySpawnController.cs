@@ -52,22 +52,19 @@ public class EnemySpawnController : MonoBehaviour {
 			} else if (MissionManager.missionData.targetName == "GREEN_COINS") {
 				element.prefabZombie = machine;
 			}
-			// Adds one entry with weight 1; when targetName matches none of the three names, the
-			// entry added is null.
-			validateListObstacles.Add(element.prefabZombie);
+			// Adds one entry with weight 1, only when targetName names one of the three targets.
+			if (element.prefabZombie != null) validateListObstacles.Add(element.prefabZombie);
 		}
 
 		ElementSpawnProbability elementSpawn = new ElementSpawnProbability();
 		elementSpawn.probability = 2;
-		// Any index above 4 takes this branch first, so the gunZombie branch below is never
-		// reached.
-		if (MissionManager.missionData.missionIndex > 4) {
-			elementSpawn.prefabZombie = bigZombie;
+		if (MissionManager.missionData.missionIndex > 6) {
+			elementSpawn.prefabZombie = gunZombie;
 			for(int j=0; j<elementSpawn.probability; j++) {
 				validateListZombies.Add (elementSpawn.prefabZombie);
 			}
-		} else if (MissionManager.missionData.missionIndex > 6) {
-			elementSpawn.prefabZombie = gunZombie;
+		} else if (MissionManager.missionData.missionIndex > 4) {
+			elementSpawn.prefabZombie = bigZombie;
 			for(int j=0; j<elementSpawn.probability; j++) {
 				validateListZombies.Add (elementSpawn.prefabZombie);
 			}

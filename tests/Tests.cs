@@ -121,4 +121,23 @@ public class Tests {
 		Assert.False(arm.transform.GetChild(0).gameObject.activeSelf);
 		Assert.True(arm.activeSelf);
 	}
+
+	[Fact]
+	public void MissionTiersAddBigThenGunZombies () {
+		Load(MissionData.MISSION_TYPE.DESTROY_TARGET, "", 5);
+		Run(200);
+		Assert.True(Active("bigZombie(").Length > 0 && Active("gunZombie(").Length == 0);
+		Load(MissionData.MISSION_TYPE.DESTROY_TARGET, "", 7);
+		Run(200);
+		Assert.True(Active("gunZombie(").Length > 0 && Active("bigZombie(").Length == 0);
+	}
+
+	[Fact]
+	public void BossMissionPlacesTheBossAndSpawnsNoNullObstacle () {
+		Load(MissionData.MISSION_TYPE.DESTROY_TARGET, "BOSS");
+		Assert.True(InBox(Active("bossZombie(").Single()));
+		Assert.NotEmpty(Active("rightFence"));
+		Run(20, 11);
+		Assert.Equal(40, Active("Box(").Length);
+	}
 }
